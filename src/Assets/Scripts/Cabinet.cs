@@ -1,0 +1,180 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class Cabinet : MonoBehaviour
+{
+	public float closed;
+	public float open;
+	public bool state;
+    public GameObject cabClose;
+    public GameObject cabOpen;
+    public HingeJoint hinge;
+	public PhotonView netView;
+	public bool locked;
+	public bool dadLocked;
+	public PhotonNetworkManager netManager;
+	public GameObject actionText;
+	public GameObject lockSound;
+	public Rigidbody rb;
+	public int dir = 1;
+
+    public Quaternion startRot;
+    public Vector3 startPos;
+	
+	public bool stayUnlocked;
+
+	public void  Start (){
+		netView = GetComponent<PhotonView>();
+		if(hinge == null)
+			hinge = GetComponent<HingeJoint>();
+		actionText = GameObject.Find("ActionText");
+		netManager = GameObject.Find("NetworkManager").GetComponent<PhotonNetworkManager>();
+		if(rb == null)
+			rb = GetComponent<Rigidbody>();
+		if(!stayUnlocked)
+			rb.constraints = RigidbodyConstraints.FreezeAll;
+		startRot = rb.rotation;
+        startPos = rb.position;
+	}
+
+    public void Interact ()
+    {
+		var input = PhotonNetwork.connected ? transform.InverseTransformPoint(Camera.main.transform.position) : Vector3.zero;
+        if (PhotonNetwork.connected && locked && input.y * dir >= 0 && !netManager.isDad)
+            actionText.SendMessage("ActionDone", "This Cabinet is Locked");
+        else if (PhotonNetwork.connected)
+            netView.RPC("RPCInteract", PhotonTargets.All, input, netManager.isDad);
+        else if (!locked || input.y * dir < 0 || netManager.isDad)
+        {
+            state = !state;
+            if (state)
+            {
+				if(cabOpen)
+                	Instantiate(cabOpen, transform.position, transform.rotation);
+                float open2 = open;
+                JointSpring spring = hinge.spring;
+                spring.targetPosition = open2;
+                hinge.spring = spring;
+
+                gameObject.tag = "Close";
+            }
+            else
+            {
+				if(cabClose)
+                	Instantiate(cabClose, transform.position, transform.rotation);
+
+                float closed2 = closed;
+                JointSpring spring = hinge.spring;
+                spring.targetPosition = closed2;
+                hinge.spring = spring;
+
+                gameObject.tag = "Open";
+            }
+        }
+    }
+	
+	[PunRPC]
+	public IEnumerator RPCInteract (Vector3 input, bool input2)
+	{
+		state = !state;
+		if (state)
+		{
+			if(!locked || input.y * dir < 0 || input2)
+			{
+				if(cabOpen)
+                	Instantiate(cabOpen, transform.position, transform.rotation);
+                rb.constraints = RigidbodyConstraints.None;
+				float open2 = open;
+				JointSpring spring = hinge.spring;
+				spring.targetPosition = open2;
+				hinge.spring = spring;
+
+                gameObject.tag = "Close";
+			}
+			else
+			{
+				if(input2 == netManager.isDad)
+					actionText.SendMessage("ActionDone", "This Cabinet is Locked");
+				state = !state;
+			}
+		}
+		else
+		{
+			if(!locked || input2)
+			{
+				if(cabClose)
+                	Instantiate(cabClose, transform.position, transform.rotation);
+
+                float closed2 = closed;
+                JointSpring spring = hinge.spring;
+                spring.targetPosition = closed2;
+                hinge.spring = spring;
+
+                gameObject.tag = "Open";
+				while(gameObject.tag == "Open")
+				{
+                    if (Quaternion.Angle(startRot, transform.rotation) < 0.25f)
+                        {
+                        rb.rotation = startRot;
+                        rb.position = startPos;
+						if(!stayUnlocked)
+                            rb.constraints = RigidbodyConstraints.FreezeAll;
+                        break;
+                    }
+                    yield return null;
+				}
+			}
+			else
+			{
+                if (input2 == netManager.isDad)
+                    {
+                    actionText.SendMessage("ActionDone", "This Cabinet is Locked");
+                }
+					
+				state = !state;
+			}
+		}
+        
+		
+	}
+	
+	public void LockCabinet ()
+	{
+		print("whut");
+		if(PhotonNetwork.connected)
+		{
+			if(netManager.isDad)
+				netView.RPC("RPCLockCabinet", PhotonTargets.All);
+			if (state)
+			{
+                var input = transform.InverseTransformPoint(Camera.main.transform.position);
+				netView.RPC("RPCInteract", PhotonTargets.All, input, netManager.isDad);
+			}
+		}
+		else
+		{		
+			if(!locked)
+			{
+				locked = true;
+				gameObject.name += " (Locked)";
+				GameObject.Instantiate(lockSound, transform.position, transform.rotation);
+			}
+			if (state)
+                Interact();
+		}
+		
+	}
+	
+	[PunRPC]
+	public void RPCLockCabinet ()
+	{
+		if(!locked && !dadLocked)
+		{
+			locked = true;
+			dadLocked = true;
+			gameObject.name += " (Locked)";
+			GameObject.Instantiate(lockSound, transform.position, transform.rotation);
+		}
+	}
+}
