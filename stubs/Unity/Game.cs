@@ -333,7 +333,7 @@ namespace UnityEngine
 			if (from is MonoBehaviour) ((Behaviour)to).enabled = ((Behaviour)from).enabled;
 			for (Type t = from.GetType(); t != typeof(Component) && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsNotSerialized && (t.Assembly == stubs || f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+					if (!f.IsDefined(typeof(NonSerializedAttribute), false) && (t.Assembly == stubs || f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
 						f.SetValue(to, Remap(f.GetValue(from), map));
 		}
 
