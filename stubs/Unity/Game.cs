@@ -54,6 +54,12 @@ namespace UnityEngine
 			return found;
 		}
 
+		// Active or not: the host's look-up of its own scene objects.
+		public GameObject FindAny(string name)
+		{
+			return objects.FirstOrDefault(o => o.name == name);
+		}
+
 		// Pressed for the coming frame only; Hold keeps a key (or "mouse0", "mouse1") down until released.
 		public void Press(string key) { down.Add(Key(key)); held.Add(Key(key)); }
 
@@ -74,7 +80,7 @@ namespace UnityEngine
 			prefabs[prefab.name] = prefab;
 		}
 
-		internal GameObject Prefab(string name)
+		public GameObject Prefab(string name)
 		{
 			GameObject p;
 			prefabs.TryGetValue(name, out p);
@@ -94,8 +100,6 @@ namespace UnityEngine
 				List<Action> messages = inbox.ToList();
 				inbox.Clear();
 				foreach (Action m in messages) Safe(m);
-				foreach (MonoBehaviour b in Behaviours())
-					if (!b.started && Live(b)) { b.started = true; Call(b, "Start", null, true); }
 				Message("FixedUpdate");
 				Physics.Step(this);
 				Resume(true);
@@ -148,7 +152,7 @@ namespace UnityEngine
 
 		static bool Live(Behaviour b) { return b.enabled && !b.destroyed && b.gameObject.activeInHierarchy; }
 
-		// Enabled behaviours of active objects, as the engine messages them.
+		// Enabled behaviours of active objects, as the engine messages them (Start first, once).
 		internal List<MonoBehaviour> Behaviours()
 		{
 			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(Live).ToList();
@@ -156,7 +160,11 @@ namespace UnityEngine
 
 		void Message(string method)
 		{
-			foreach (MonoBehaviour b in Behaviours()) if (Live(b)) Call(b, method, null, true);
+			foreach (MonoBehaviour b in Behaviours())
+			{
+				if (Live(b) && !b.started) { b.started = true; Call(b, "Start", null, true); }
+				if (Live(b)) Call(b, method, null, true);
+			}
 		}
 
 		// A network callback: every behaviour of the instance's active objects, as SendMessage does.
