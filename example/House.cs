@@ -217,6 +217,8 @@ public static class House
 		spawner.key = g.Prefab("Baby Key");
 		nm.itemSpawner = spawner.gameObject;
 
+		Box(Obj("Ceiling"), new Vector3(40, 0.2f, 40)).transform.position = new Vector3(0, 3.5f, 0);
+
 		// The house's dangers.
 		PowerOutlet outlet = Box(Obj("Power Outlet"), new Vector3(0.3f, 0.3f, 0.1f)).AddComponent<PowerOutlet>();
 		outlet.transform.position = OutletPos;

@@ -35,3 +35,40 @@ static class Host
 		g.Frames((int)System.Math.Ceiling(s / g.deltaTime) + 1);
 	}
 }
+
+static class Scene
+{
+	public static T Run<T>(this Game g, System.Func<T> f)
+	{
+		T r = default(T);
+		g.Run(() => r = f());
+		return r;
+	}
+
+	// The same object added to both instances, as a scene would hold it.
+	public static T[] Both<T>(this Match m, System.Func<T> build)
+	{
+		return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(m.games, g => g.Run(build)));
+	}
+
+	// A house fixture: the script, a scene view, a body, a hinge and a box, on the interactable layer.
+	public static T Fixture<T>(string name, string tag, int view, Vector3 position) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.tag = tag;
+		go.layer = 8;
+		go.transform.position = position;
+		go.AddComponent<Rigidbody>().isKinematic = true;
+		go.AddComponent<HingeJoint>();
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<PhotonView>().viewID = view;
+		return go.AddComponent<T>();
+	}
+
+	public static Match Started(int seed = 5)
+	{
+		Match m = new Match(seed) { Print = null };
+		Assert.True(m.Start());
+		return m;
+	}
+}

@@ -13,7 +13,7 @@ public class LobbyTests
 		return m;
 	}
 
-	static T Run<T>(Game g, System.Func<T> f) { T r = default(T); g.Run(() => r = f()); return r; }
+	static T Run<T>(Game g, System.Func<T> f) { return g.Run(f); }
 
 	static string[] Rows(Match m, Game g)
 	{

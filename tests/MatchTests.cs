@@ -7,14 +7,9 @@ using Xunit;
 // Jobs 5 (match start and rematch) and 11 (disconnects), with two instances through the scene.
 public class MatchTests
 {
-	static T Run<T>(Game g, System.Func<T> f) { T r = default(T); g.Run(() => r = f()); return r; }
+	static T Run<T>(Game g, System.Func<T> f) { return g.Run(f); }
 
-	static Match Started()
-	{
-		Match m = new Match(5) { Print = null };
-		Assert.True(m.Start());
-		return m;
-	}
+	static Match Started() { return Scene.Started(); }
 
 	[Fact]
 	public void SecondPlayerStartsTheMatchThroughTheRematchFlow()

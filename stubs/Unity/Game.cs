@@ -106,6 +106,9 @@ namespace UnityEngine
 				Message("Update");
 				Resume(false);
 				Message("LateUpdate");
+				foreach (GameObject cam in objects.Where(o => o.activeInHierarchy && o.GetComponent<Camera>() != null && o.GetComponent<Camera>().enabled).ToList())
+					foreach (string render in new[] { "OnPreRender", "OnPostRender" })
+						foreach (MonoBehaviour b in cam.components.OfType<MonoBehaviour>().Where(Live).ToList()) Call(b, render, null, true);
 				if (FrameEnd != null) FrameEnd();
 				foreach (Object o in destroyQueue.ToList()) Remove(o);
 				destroyQueue.Clear();
