@@ -125,7 +125,7 @@ public class PhotonView : MonoBehaviour
 		PhotonClient client = Client;
 		if (client.room == null) { Debug.LogError("PhotonView.RPC " + methodName + ": not in a room"); return; }
 		int id = viewID;
-		if (target == PhotonTargets.All) client.RunRpc(id, methodName, parameters);
 		client.ToOthers(c => c.RunRpc(id, methodName, parameters), target == PhotonTargets.OthersBuffered);
+		if (target == PhotonTargets.All) client.RunRpc(id, methodName, parameters);
 	}
 }
