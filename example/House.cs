@@ -219,6 +219,41 @@ public static class House
 
 		Box(Obj("Ceiling"), new Vector3(40, 0.2f, 40)).transform.position = new Vector3(0, 3.5f, 0);
 
+		// The chores.
+		DishwareCount dishes = Add<DishwareCount>("DishHolder");
+		dishes.totalDishes = 2;
+		DishTrigger shelf = Box(Obj("DishShelf", dishes.transform), new Vector3(1, 1, 1), true).AddComponent<DishTrigger>();
+		shelf.transform.position = new Vector3(-10, 1, -10);
+		shelf.triggerHolder = dishes.gameObject;
+		for (int i = 0; i < 2; i++)
+		{
+			PickUpObject plate = Box(Obj("Plate"), new Vector3(0.3f, 0.1f, 0.3f)).AddComponent<PickUpObject>();
+			plate.gameObject.layer = 18;
+			plate.transform.position = new Vector3(-12 + i, 1, -12);
+			plate.gameObject.AddComponent<Rigidbody>();
+			View(plate.gameObject);
+		}
+		SmokeDectector smoke = Box(Obj("Smoke Detector"), new Vector3(0.3f, 0.1f, 0.3f)).AddComponent<SmokeDectector>();
+		smoke.transform.position = new Vector3(0, 3, 0);
+		smoke.tag = "Use";
+		smoke.gameObject.layer = 8;
+		View(smoke.gameObject);
+		smoke.rend = smoke.gameObject.AddComponent<Renderer>();
+		smoke.rend.materials = new[] { new Material("Case"), new Material("LedOff") };
+		smoke.lightOnMat = new Material("LedOn");
+		smoke.lightOffMat = new Material("LedOff");
+		smoke.beepSound = g.Prefab("Sound");
+		smoke.gameStateController = gsc.gameObject;
+		gsc.dishHolder = dishes;
+		gsc.smokeDetector = smoke.gameObject;
+		gsc.possibleChores = new[] { dishes.gameObject, smoke.gameObject };
+		gsc.choreTexts = new[] { "Put the dishes away", "Replace the smoke detector's battery" };
+		gsc.lines = new[] { 1, 2 };
+		gsc.choresToDo = 2;
+		Transform notes = Obj("ChoreList", ui).transform;
+		gsc.textObj = new[] { Label("Chore1", notes), Label("Chore2", notes) };
+		gsc.strikeThrough = new[] { Label("Strike1", notes), Label("Strike2", notes) };
+
 		// The house's dangers.
 		PowerOutlet outlet = Box(Obj("Power Outlet"), new Vector3(0.3f, 0.3f, 0.1f)).AddComponent<PowerOutlet>();
 		outlet.transform.position = OutletPos;
@@ -273,8 +308,10 @@ public static class House
 		status.horrible = new[] { "Horrible" };
 		g.AddPrefab(status.gameObject);
 
-		foreach (string item in new[] { "Fork", "Pills", "Cabinet Locks", "Knife", "Power Outlet Covers", "Baby Key", "Hammer", "Smoke Detector Battery" })
+		foreach (string item in new[] { "Fork", "Pills", "Cabinet Locks", "Knife", "Power Outlet Covers", "Baby Key", "Hammer", "Smoke Detector Battery", "Baby Food" })
 			g.AddPrefab(Item(item));
+		g.Prefab("Baby Food").tag = "Food";
+		g.Prefab("Smoke Detector Battery").AddComponent<SmokeDetectorBattery>();
 
 		g.AddPrefab(Player(g, true));
 		g.AddPrefab(Player(g, false));
@@ -301,7 +338,7 @@ public static class House
 		string who = dad ? "Dad" : "Baby";
 		GameObject root = Box(Obj(who.ToLower() + "Obj"), new Vector3(1, 2, 1), true);
 		root.layer = 8;
-		if (dad) root.tag = "Use";
+		root.tag = "Use";
 		NetworkHelper nh = root.AddComponent<NetworkHelper>();
 		nh.newObjName = who;
 		nh.isDad = dad;
@@ -373,6 +410,7 @@ public static class House
 			t.camComp = nh.cam;
 			t.rayDis = 2;
 			t.enabled = false;
+			root.AddComponent<GivePills>();
 			BabyStats stats = root.AddComponent<BabyStats>();
 			stats.babyRend = body;
 			stats.bloomEffect = bloom;

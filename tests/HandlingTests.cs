@@ -80,13 +80,7 @@ public class HandlingTests
 	{
 		Match m = Scene.Started();
 		Game dad = m.DadGame;
-		PickUpObject[] plate = m.Both(() =>
-		{
-			PickUpObject p = Scene.Fixture<PickUpObject>("Plate", "Untagged", 903, new Vector3(-8, 1, -3));
-			p.gameObject.layer = 18;
-			p.GetComponent<Rigidbody>().isKinematic = false;
-			return p;
-		});
+		PickUpObject[] plate = m.games.Select(g => g.Find("Plate").GetComponent<PickUpObject>()).ToArray();
 		m.Frames(2);
 		Look(m, dad, "Dad", plate[0].transform.position);
 		Assert.Equal("Plate", Sight(m, dad));
@@ -99,7 +93,7 @@ public class HandlingTests
 		dad.Run(() => dad.Find("Dad").transform.position += new Vector3(0, 0, -2));
 		m.Frames(50);
 		PickUpObject mine = plate.First(p => dad.Find("Plate") == p.gameObject);
-		Assert.True(mine.transform.position.z < -3.5f);
+		Assert.True(mine.transform.position.z < -12.5f);
 		m.Press(dad, "q");
 		m.Frames(3);
 		Assert.Equal("You Put Down the Plate", Said(m, dad));
@@ -131,7 +125,7 @@ public class HandlingTests
 		Assert.Equal("Grab Pills", Sight(m, dad));
 		Assert.Equal(Color.yellow.r, m.Get<Image>(dad, "Reticle").color.r);
 		Look(m, dad, "Dad", dad.Find("Baby").transform.position + new Vector3(0, 0.4f, 0));
-		Assert.Equal("", Sight(m, dad));
+		Assert.Equal("Baby", Sight(m, dad));
 		Assert.True(dad.Find("BabyStatus(Clone)").activeSelf);
 	}
 }

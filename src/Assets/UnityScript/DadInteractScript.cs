@@ -30,4 +30,16 @@ public class DadInteract : UnityEngine.MonoBehaviour
 			gameObject.SendMessage("Stabbed");
 		}
 	}
+	
+	public System.Collections.IEnumerator  Stabbed ()
+	{
+		UnityStandardAssets.Characters.FirstPerson.FirstPersonController controlScript = GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
+		
+		if (controlScript.enabled)
+		{
+			controlScript.enabled = false;
+			yield return new WaitForSeconds(2);
+			controlScript.enabled = true;
+		}
+	}
 }
