@@ -170,7 +170,7 @@ public static class House
 		Add<Image>("HealthObj", ui).enabled = false;
 		Add<Cooldown>("Cooldown", ui).gameObject.AddComponent<Image>().enabled = false;
 		Label("Fps", ui).gameObject.AddComponent<FpsDisplay>();
-		DigitalClock clock = Label("Clock", ui, "12:00").gameObject.AddComponent<DigitalClock>();
+		DigitalClock clock = Label("Clock", canvas, "12:00").gameObject.AddComponent<DigitalClock>();
 		View(clock.gameObject, clock);
 
 		MenuController inGame = Menu("InGameMenu", canvas, "Paused", "DadWins", "BabyWins", "Disconnected");
