@@ -50,10 +50,7 @@ public class ChoreTests
 	[Fact]
 	public void ChoreListIsChosenAndStruckThrough()
 	{
-		PhotonServer.Reset();
-		Game g = House.NewInstance("offline");
-		Game.Current = g;
-		g.Frame();
+		Game g = Scene.Offline();
 		GameStateController gsc = g.Find("GameStateController").GetComponent<GameStateController>();
 		DishwareCount dishes = g.Find("DishHolder").GetComponent<DishwareCount>();
 		g.Run(() => gsc.SendMessage("ChooseChores"));
@@ -94,10 +91,7 @@ public class ChoreTests
 	[Fact]
 	public void MessagesFadeAndCooldownsFill()
 	{
-		PhotonServer.Reset();
-		Game g = House.NewInstance("offline");
-		Game.Current = g;
-		g.Frame();
+		Game g = Scene.Offline();
 		ActionText said = g.Find("CenterBig").GetComponent<ActionText>();
 		Cooldown cool = g.Find("Cooldown").GetComponent<Cooldown>();
 		cool.img.color = new Color(1, 1, 1, 0);

@@ -80,9 +80,7 @@ public class HealthRuleTests
 {
 	static BabyStats Baby(out Game g)
 	{
-		PhotonServer.Reset();
-		g = House.NewInstance("offline");
-		Game.Current = g;
+		g = Scene.Offline();
 		Object.Instantiate(g.Prefab("dadObj"));
 		BabyStats stats = Object.Instantiate(g.Prefab("babyObj")).GetComponent<BabyStats>();
 		stats.GetComponent<NetworkMovement>().enabled = false; // offline, it would pin the avatar to its last synced place

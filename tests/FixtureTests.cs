@@ -149,9 +149,7 @@ public class FixtureTests
 	[Fact]
 	public void OfflineFixturesTakeTheirOwnBranch()
 	{
-		PhotonServer.Reset();
-		Game g = House.NewInstance("offline");
-		Game.Current = g;
+		Game g = Scene.Offline();
 		House8 h = Build();
 		Cabinet cab = Scene.Fixture<Cabinet>("Cabinet", "Open", 0, Vector3.zero);
 		cab.cabOpen = g.Prefab("Sound");
@@ -185,9 +183,7 @@ public class FixtureTests
 	[Fact]
 	public void SceneryMovesAndCleansItselfUp()
 	{
-		PhotonServer.Reset();
-		Game g = House.NewInstance("offline");
-		Game.Current = g;
+		Game g = Scene.Offline();
 		TV tv = Obj("TV").AddComponent<TV>();
 		tv.gameObject.AddComponent<Renderer>().materials = new[] { new Material("Frame"), new Material("Screen") };
 		tv.movTexture = new MovieTexture();

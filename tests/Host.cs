@@ -65,6 +65,16 @@ static class Scene
 		return go.AddComponent<T>();
 	}
 
+	// Level 0 in one instance that is not connected: the scripts' offline branches.
+	public static Game Offline()
+	{
+		PhotonServer.Reset();
+		Game g = House.NewInstance("offline");
+		Game.Current = g;
+		g.Frame();
+		return g;
+	}
+
 	public static Match Started(int seed = 5)
 	{
 		Match m = new Match(seed) { Print = null };

@@ -10,7 +10,7 @@ public sealed class PunRPC : Attribute { }
 
 public enum PhotonTargets { All, Others, OthersBuffered }
 
-public enum ViewSynchronization { Off, ReliableDeltaCompressed, Unreliable, UnreliableOnChange }
+public enum ViewSynchronization { Off, UnreliableOnChange }
 
 public enum LobbyType { Default }
 
@@ -80,7 +80,6 @@ public class PhotonStream
 	readonly List<object> data;
 	int read;
 	public readonly bool isWriting;
-	public bool isReading { get { return !isWriting; } }
 	internal PhotonStream(bool write, List<object> data) { isWriting = write; this.data = data; }
 	internal List<object> Data { get { return data; } }
 

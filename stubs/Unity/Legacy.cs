@@ -9,7 +9,7 @@ namespace UnityEngine
 		public int connectedPlayers, playerLimit;
 	}
 
-	public enum MasterServerEvent { RegistrationFailedGameName, RegistrationFailedGameType, RegistrationFailedNoServer, RegistrationSucceeded, HostListReceived }
+	public enum MasterServerEvent { HostListReceived }
 
 	public class NetworkPlayer { }
 

@@ -46,7 +46,7 @@ namespace UnityEngine
 		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeAll = 126
 	}
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Acceleration }
 
 	public class Rigidbody : Component
 	{
@@ -61,8 +61,8 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			if (mode == ForceMode.Force || mode == ForceMode.Impulse) force = force / mass;
-			velocity = velocity + (mode == ForceMode.Force || mode == ForceMode.Acceleration ? force * Time.deltaTime : force);
+			if (mode == ForceMode.Force) force = force / mass;
+			velocity = velocity + force * Time.deltaTime;
 		}
 
 		bool Frozen(RigidbodyConstraints c) { return (constraints & c) != 0; }
