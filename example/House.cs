@@ -198,6 +198,7 @@ public static class House
 		radio.gameObject.AddComponent<AudioSource>();
 		radio.tag = "Turn Off";
 		radio.gameObject.layer = 8;
+		Box(radio.gameObject, new Vector3(0.5f, 0.3f, 0.3f)).transform.position = new Vector3(8, 1, -8);
 		View(radio.gameObject);
 		gsc.radio = radio.GetComponent<AudioSource>();
 		nm.gameStateController = gsc.gameObject;
@@ -297,7 +298,7 @@ public static class House
 		g.AddPrefab(tab);
 
 		BabyStatusText status = Add<BabyStatusText>("BabyStatus");
-		status.statusTxt = Label("Status", status.transform);
+		status.statusTxt = Label("Status", status.transform, "Status: Perfect");
 		status.healthTxt = Label("Health", status.transform);
 		status.tempTxt = Label("Temperature", status.transform);
 		status.oxyTxt = Label("Oxygen", status.transform);
@@ -361,6 +362,7 @@ public static class House
 		InGameMenuHelper igmh = nh.igmh = cam.AddComponent<InGameMenuHelper>();
 		igmh.tabMenuPrefab = g.Prefab("TabMenu");
 		igmh.deathCam = Obj(who + "WinCam", root.transform);
+		igmh.deathCam.transform.localPosition = new Vector3(0, 3, -3);
 		igmh.deathCam.AddComponent<Camera>();
 		DeathCam deathCam = igmh.deathCam.AddComponent<DeathCam>();
 		deathCam.target = root.transform;

@@ -35,6 +35,8 @@ public class DangerTests
 		MakeSick[] mold = m.Both(() => Scene.Fixture<MakeSick>("Moldy Food", "Eat", 941, new Vector3(-8, 1, 2)));
 		foreach (MakeSick s in mold) { s.sicknessFactor = 10; s.empty = true; }
 		m.Frames(260);
+		Look(m, dad, "Dad", dad.Find("Baby").transform.position);
+		Assert.Equal("Status: Perfect", dad.Find("Status").GetComponent<Text>().text);
 		Look(m, baby, "Baby", mold[0].transform.position);
 		Assert.Equal("Eat Moldy Food", m.Get<Text>(baby, "SightText").text);
 		m.Press(baby, "e");

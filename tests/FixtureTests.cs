@@ -72,7 +72,9 @@ public class FixtureTests
 		m.Frames(2);
 		foreach (Component c in new Component[] { mine.door, mine.light, mine.sink, mine.tub, mine.lid, mine.key, mine.oven, mine.ovenLock, mine.drawer, mine.cabinet1 })
 			dad.Run(() => c.SendMessage("Interact"));
-		dad.Run(() => dad.FindAny("Radio").SendMessage("Interact"));
+		m.Face(dad, "Dad", dad.Find("Radio").transform.position);
+		m.Frames(2);
+		m.Press(dad, "e");
 		dad.Run(() => mine.table.SendMessage("UseInteract", new[] { "Hammer01001", "Dad" }));
 		m.Frames(150);
 		foreach (Game g in m.games)

@@ -104,6 +104,7 @@ public class MatchTests
 		Assert.False(dad.Find("DadCam").GetComponent<Camera>().enabled);
 		Assert.True(dad.Find("DadWinCam").activeSelf);
 		Assert.False(dad.Find("Dad").GetComponent<NetworkMovement>().enabled);
+		Assert.Null(dad.Find("Baby"));
 	}
 
 	[Fact]

@@ -165,6 +165,7 @@ public class PhotonClient
 		if (r.master == this) r.master = r.players.FirstOrDefault();
 		if (r.players.Count == 0) PhotonServer.rooms.Remove(r);
 		PhotonPlayer me = player;
+		foreach (PhotonClient c in r.players) c.Post(o => o.DestroyObjectsOf(me.ID));
 		foreach (PhotonClient c in r.players) c.Callback("OnPhotonPlayerDisconnected", me);
 		PhotonServer.ListChanged(r.lobby);
 		if (connected) { Callback("OnLeftRoom", null); Callback("OnConnectedToMaster", null); }
@@ -201,6 +202,13 @@ public class PhotonClient
 		ToOthers(c => { PhotonView v = c.View(id); if (v) UnityEngine.Object.Destroy(v.gameObject); }, false);
 	}
 
+	// As PUN cleans up after a player who left: what he instantiated goes at the end of the frame.
+	void DestroyObjectsOf(int actor)
+	{
+		foreach (PhotonView v in game.objects.SelectMany(o => o.components.OfType<PhotonView>()).Where(v => v.viewID / 1000 == actor).ToList())
+			UnityEngine.Object.Destroy(v.gameObject);
+	}
+
 	// Each frame: every owned view with observed components writes a stream that the same view in the
 	// room's other instances reads.
 	void Serialize()
@@ -210,6 +218,7 @@ public class PhotonClient
 		{
 			if (view.destroyed || !view.isMine || view.ObservedComponents.Count == 0 || view.synchronization == ViewSynchronization.Off) continue;
 			List<List<object>> sent = new List<List<object>>();
+			int thrown = game.thrown;
 			foreach (MonoBehaviour b in view.ObservedComponents.OfType<MonoBehaviour>())
 			{
 				PhotonStream s = new PhotonStream(true, new List<object>());
@@ -217,7 +226,7 @@ public class PhotonClient
 				sent.Add(s.Data);
 			}
 			int id = view.viewID;
-			ToOthers(c => c.Receive(id, sent), false);
+			if (game.thrown == thrown) ToOthers(c => c.Receive(id, sent), false); // a write that threw sends nothing
 		}
 	}
 

@@ -32,6 +32,7 @@ namespace UnityEngine
 		internal readonly List<Action> inbox = new List<Action>();
 		internal event Action FrameEnd;
 		internal object photon;
+		internal int thrown; // exceptions caught so far
 		readonly HashSet<string> holds = new HashSet<string>();
 		readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 		readonly List<Routine> routines = new List<Routine>();
@@ -238,6 +239,7 @@ namespace UnityEngine
 
 		void Exception(Exception e, Object where)
 		{
+			thrown++;
 			Log.Add("Exception: " + e.GetType().Name + ": " + e.Message + " (" + (where ? where.name : "") + ")\n" + e.StackTrace);
 		}
 
