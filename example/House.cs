@@ -245,6 +245,11 @@ public static class House
 		smoke.lightOffMat = new Material("LedOff");
 		smoke.beepSound = g.Prefab("Sound");
 		smoke.gameStateController = gsc.gameObject;
+		GameObject battery = Item("Smoke Detector Battery");
+		battery.AddComponent<SmokeDetectorBattery>();
+		battery.GetComponent<Fork>().changeName = false;
+		battery.GetComponent<PhotonView>().viewID = ++sceneViews;
+		battery.transform.position = new Vector3(-6, 1, -2);
 		gsc.dishHolder = dishes;
 		gsc.smokeDetector = smoke.gameObject;
 		gsc.possibleChores = new[] { dishes.gameObject, smoke.gameObject };
@@ -309,10 +314,9 @@ public static class House
 		status.horrible = new[] { "Horrible" };
 		g.AddPrefab(status.gameObject);
 
-		foreach (string item in new[] { "Fork", "Pills", "Cabinet Locks", "Knife", "Power Outlet Covers", "Baby Key", "Hammer", "Smoke Detector Battery", "Baby Food" })
+		foreach (string item in new[] { "Fork", "Pills", "Cabinet Locks", "Knife", "Power Outlet Covers", "Baby Key", "Hammer", "Baby Food" })
 			g.AddPrefab(Item(item));
 		g.Prefab("Baby Food").tag = "Food";
-		g.Prefab("Smoke Detector Battery").AddComponent<SmokeDetectorBattery>();
 
 		g.AddPrefab(Player(g, true));
 		g.AddPrefab(Player(g, false));

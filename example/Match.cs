@@ -12,7 +12,7 @@ public class Match
 	public Action<string> Print = Console.WriteLine;
 	readonly Dictionary<string, string> seen = new Dictionary<string, string>();
 	readonly HashSet<string> errors = new HashSet<string>();
-	static readonly string[] texts = { "CenterBig", "CenterSmall", "CenterSmaller", "ActionText", "SightText", "JoinError", "ActiveGames" };
+	static readonly string[] texts = { "CenterBig", "CenterSmall", "CenterSmaller", "ActionText", "SightText", "JoinError", "ActiveGames", "Chore1", "Chore2" };
 
 	public Match(int seed)
 	{

@@ -13,6 +13,9 @@ public class ChoreTests
 	{
 		Match m = Scene.Started();
 		Game dad = m.DadGame, baby = m.BabyGame;
+		Text[] chores = m.Get<GameStateController>(dad, "GameStateController").textObj;
+		Assert.All(chores, t => Assert.Contains(t.text, m.Get<GameStateController>(dad, "GameStateController").choreTexts));
+		Assert.All(m.games, g => Assert.Equal(chores.Select(t => t.text), m.Get<GameStateController>(g, "GameStateController").textObj.Select(t => t.text)));
 		foreach (Game g in m.games)
 			g.Run(() => { foreach (GameObject p in GameObject.FindGameObjectsWithTag("Untagged").Where(o => o.name == "Plate")) p.transform.position = new Vector3(-10, 1, -10); });
 		m.Frames(2);
@@ -21,9 +24,9 @@ public class ChoreTests
 		Assert.Equal("", Big(m, baby) == "Chore Completed" ? "leak" : "");
 		Assert.StartsWith("Power up earned: ", m.Get<Text>(dad, "CenterSmall").text);
 
-		dad.Run(() => PhotonNetwork.Instantiate("Smoke Detector Battery", new Vector3(-4, 1, 2), Quaternion.identity, 0));
-		m.Frames(3);
-		Assert.All(m.games, g => Assert.Equal("Smoke Detector (Needs Battery)", g.FindAny("Smoke Detector (Needs Battery)").name));
+		string needs = dad.Find("GameStateController").GetComponent<GameStateController>().smokeDetector.name;
+		Assert.StartsWith("Smoke Detector (Needs Battery)", needs);
+		Assert.All(m.games, g => Assert.True(g.Find(needs)));
 		string battery = dad.Run(() => GameObject.FindGameObjectsWithTag("Grab").First(o => o.name.StartsWith("Smoke Detector Battery")).name);
 		m.Face(dad, "Dad", dad.Find(battery).transform.position);
 		m.Frames(2);
@@ -32,7 +35,7 @@ public class ChoreTests
 		Assert.Equal("Put battery in smoke detector", m.Get<Text>(dad, "CenterSmall").text);
 		m.Face(dad, "Dad", new Vector3(0, 3, 0));
 		m.Frames(2);
-		Assert.Equal("Use Smoke Detector Battery on Smoke Detector (Needs Battery)", m.Get<Text>(dad, "SightText").text);
+		Assert.Equal("Use Smoke Detector Battery on " + needs, m.Get<Text>(dad, "SightText").text);
 		m.Press(dad, "e");
 		m.Frames(3);
 		Assert.All(m.games, g => Assert.True(g.FindAny("Smoke Detector").GetComponent<SmokeDectector>().hasBattery));

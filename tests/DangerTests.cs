@@ -75,6 +75,38 @@ public class DangerTests
 		Assert.All(m.games, g => Assert.True(g.Find("BabyWinCam").activeSelf));
 		Assert.All(stats, s => Assert.True(s.heat > 100));
 	}
+
+	[Fact]
+	public void ABathInTheLevelDrownsTheBabyOnceFull()
+	{
+		Match m = new Match(5) { Print = null };
+		foreach (Game g in m.games)
+		{
+			System.Action<int> level = g.BuildLevel;
+			g.BuildLevel = l =>
+			{
+				level(l);
+				TubHandle tub = Scene.Fixture<TubHandle>("Tub", "Turn On", 951, new Vector3(-8, 1, 8));
+				tub.particleSys = tub.sinkSound = new GameObject("TubWater");
+				tub.particleSys.AddComponent<ParticleSystem>();
+				BathWater water = (tub.water = new GameObject("BathWater")).AddComponent<BathWater>();
+				water.fillSpeed = water.fullHeight = 1;
+				water.drownHeight = 0.5f;
+				SendObjMessage bath = Host.Add<SendObjMessage>("Bath");
+				bath.With<BoxCollider>().isTrigger = true;
+				bath.transform.position = new Vector3(-8, 1, 6);
+				bath.obj = water.gameObject;
+				bath.message = "ToggleBaby";
+			};
+		}
+		Assert.True(m.Start());
+		m.BabyGame.Find("Baby").transform.position = new Vector3(-8, 1, 6);
+		m.Frames(5);
+		m.Send(m.DadGame, "Tub", "Interact");
+		m.Frames(100);
+		Assert.All(m.games, g => Assert.True(g.Find("Baby").GetComponent<BabyStats>().drowning));
+		Assert.DoesNotContain(m.games.SelectMany(g => g.Log), l => l.StartsWith("Exception"));
+	}
 }
 
 // The rules of the Baby's health, offline (PhotonNetwork not connected).

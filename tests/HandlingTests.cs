@@ -97,7 +97,7 @@ public class HandlingTests
 		m.Press(dad, "q");
 		m.Frames(3);
 		Assert.Equal("You Put Down the Plate", Said(m, dad));
-		Assert.False(mine.held);
+		Assert.All(plate, p => Assert.False(p.held));
 		Assert.All(plate, p => Assert.True(p.GetComponent<Rigidbody>().useGravity && p.gameObject.layer == 18));
 	}
 

@@ -73,6 +73,9 @@ public class BathWater : MonoBehaviour
 
 	public void DrownBaby()
 	{
+		if(baby == null)
+			baby = GameObject.Find ("Baby");
+
 		if(drownable && babyIn)
 		{
 			baby.SendMessage("DrowningOn");

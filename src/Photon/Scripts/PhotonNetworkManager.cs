@@ -374,6 +374,7 @@ public class PhotonNetworkManager : MonoBehaviour
 		itemSpawner.SendMessage("NetworkSpawnObjects");
 		fader.SendMessage ("Fade");
 		gameStateController.SendMessage("StartClocks");
+		gameStateController.SendMessage("ChooseChores");
 
 		isDad = true;
 	}

@@ -116,6 +116,7 @@ public class PickUpObject : MonoBehaviour {
     [PunRPC]
     IEnumerator RPCPutDown() // The receiving RPC for PutDown
     {
+        held = false; // No one is holding the object
         rb.drag = 0; // Changes the drag
         rb.useGravity = true; // Turns gravity on
         yield return null; // Returns null to wait for next frame
