@@ -43,6 +43,7 @@ public class ChoreTests
 		Assert.Equal("Chore Complete!", Big(m, dad));
 
 		dad.Run(() => dad.Find("Dad").SendMessage("RandomPowerUp"));
+		dad.Run(() => dad.Find("Dad").SendMessage("RandomPowerUp")); // none is left: it returns
 		m.Frames(2);
 		Assert.All(m.games, g => Assert.False(g.Find("DadBodyMesh").GetComponent<Renderer>().enabled));
 		Assert.Equal("SeeThroughBaby", dad.Find("BabyBodyMesh").GetComponent<Renderer>().material.name);

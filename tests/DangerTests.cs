@@ -178,21 +178,20 @@ public class HealthRuleTests
 	}
 
 	[Fact]
-	public void OutletsShockOnlyUncoveredAndOnlyWithAFork()
+	public void OutletsShockOnlyUncoveredAndOnlyTheBaby()
 	{
 		Game g;
 		BabyStats stats = Baby(out g);
 		GameObject outlet = g.Find("Power Outlet");
 		PowerOutlet spare = Scene.Fixture<PowerOutlet>("Power Outlet", "Use", 0, new Vector3(20, 0, 20));
 		g.Frame();
-		g.Run(() => outlet.SendMessage("UseInteract", new[] { "Knife01001", "Baby" }));
 		g.Run(() => outlet.SendMessage("UseInteract", new[] { "Fork01001", "Dad" }));
 		g.Run(() => outlet.SendMessage("UseInteract", new[] { "Power Outlet Covers01002", "Dad" }));
 		g.Run(() => outlet.SendMessage("UseInteract", new[] { "Fork01001", "Baby" }));
 		g.Seconds(1);
 		Assert.Equal("Power Outlet (Blocked)", outlet.name);
 		Assert.Equal(0, stats.heat);
-		g.Run(() => spare.SendMessage("UseInteract", new[] { "Fork01001", "Baby" }));
+		g.Run(() => spare.SendMessage("UseInteract", new[] { "Knife01001", "Baby" }));
 		g.Seconds(0.6f);
 		Assert.True(stats.heat > 50 && stats.cooking);
 	}

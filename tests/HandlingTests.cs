@@ -90,6 +90,9 @@ public class HandlingTests
 		Assert.Equal("You Pick Up the Plate", Said(m, dad));
 		Assert.All(plate, p => Assert.True(p.held));
 		Assert.Equal(2, plate[0].gameObject.layer);
+		m.Press(m.BabyGame, "q");
+		m.Frames(3);
+		Assert.All(plate, p => Assert.True(p.held));
 		dad.Run(() => dad.Find("Dad").transform.position += new Vector3(0, 0, -2));
 		m.Frames(50);
 		PickUpObject mine = plate.First(p => dad.Find("Plate") == p.gameObject);
@@ -99,6 +102,31 @@ public class HandlingTests
 		Assert.Equal("You Put Down the Plate", Said(m, dad));
 		Assert.All(plate, p => Assert.False(p.held));
 		Assert.All(plate, p => Assert.True(p.GetComponent<Rigidbody>().useGravity && p.gameObject.layer == 18));
+	}
+
+	[Fact]
+	public void OfflinePickedUpThingsAreHeldUntilPutDown()
+	{
+		Game g = Scene.Offline();
+		GameObject dad = Object.Instantiate(g.Prefab("dadObj"));
+		dad.GetComponent<NetworkMovement>().enabled = g.FindAny("DadCam").GetComponent<NetworkMovement>().enabled = false;
+		PickUpObject plate = g.Find("Plate").GetComponent<PickUpObject>();
+		dad.transform.position = plate.transform.position + new Vector3(0, 0, -2);
+		g.Frame();
+		g.Run(() => plate.SendMessage("PickUp", dad.transform));
+		dad.transform.position += new Vector3(3, 0, 0);
+		g.Frames(50);
+		Assert.True(plate.held);
+		Assert.True(plate.transform.position.x > -10);
+		g.Press("q");
+		g.Frames(2);
+		Assert.False(plate.held);
+		Assert.True(plate.GetComponent<Rigidbody>().useGravity);
+		g.Run(() => plate.SendMessage("PickUp", dad.transform));
+		g.Frames(2);
+		dad.transform.position += new Vector3(20, 0, 0); // too far: it is put down
+		g.Frames(2);
+		Assert.False(plate.held);
 	}
 
 	[Fact]

@@ -96,7 +96,7 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void PrivateGameNeedsItsPaddedPassword()
+	public void PrivateGameNeedsItsPasswordThatTheListDoesNotShow()
 	{
 		Match m = Connected("Private");
 		Game a = m.games[0], b = m.games[1];
@@ -104,7 +104,8 @@ public class LobbyTests
 		Assert.True(a.FindAny("PrivateGameCreator").activeSelf);
 		Assert.False(a.FindAny("GameCreator").activeSelf);
 		m.Host("Den", "secret");
-		Assert.EndsWith("secretXXXXXX", Run(a, () => PhotonNetwork.room.name));
+		Assert.Equal(20 + "Den".Length, Run(a, () => PhotonNetwork.room.name.Length));
+		Assert.DoesNotContain("secret", Run(b, () => PhotonNetwork.GetRoomList()[0].name));
 
 		m.Join("wrong");
 		Assert.True(b.FindAny("JoinPrivateButton").activeSelf);

@@ -198,8 +198,16 @@ public class PhotonNetworkManager : MonoBehaviour
 		{
 			gamePass += "X";
 		}
+		gamePass = HashPass (gameName + gameNum, gamePass);
 
 		PhotonNetwork.CreateRoom (gameName + gameNum + gamePass, newRoomOptions, PhotonNetwork.lobby);
+	}
+
+	// The room list shows every room name, so a private room carries a salted hash of its password, 12 characters long.
+	string HashPass(string room, string pass)
+	{
+		byte[] hash = new System.Security.Cryptography.Rfc2898DeriveBytes (pass, System.Text.Encoding.UTF8.GetBytes (room), 10000).GetBytes (6);
+		return System.BitConverter.ToString (hash).Replace ("-", "");
 	}
 
 	public void ChangeName(string input)
@@ -345,6 +353,7 @@ public class PhotonNetworkManager : MonoBehaviour
 		{
 			gamePass += "X";
 		}
+		gamePass = HashPass (joinGameName.Substring (0, joinGameName.Length - 12), gamePass);
 
 		print (joinGameName.Substring (0, joinGameName.Length - 12) + gamePass);
 		PhotonNetwork.JoinRoom (joinGameName.Substring (0, joinGameName.Length - 12) + gamePass);

@@ -117,10 +117,10 @@ public class Oven : MonoBehaviour {
 	}
 
 	void ToggleBaby() {
-		while (baby == null) // While the baby controller reference is null
+		if (baby == null) // If the baby controller reference is null
 			baby = GameObject.Find("Baby"); // Try to find the baby again
 
-		if (canCook) { // If the oven can cook with the baby
+		if (canCook && baby != null) { // If the oven can cook with the baby and the baby is there
 			babyOn = !babyOn; // Toggle the baby control on or off
 
 			if (state && babyOn) // If the oven is on and baby control is on

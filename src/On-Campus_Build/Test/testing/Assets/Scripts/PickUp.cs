@@ -53,7 +53,7 @@ public class PickUpObject : MonoBehaviour {
     {
         if (Input.GetKeyDown("q") || Input.GetMouseButtonDown(0)) // If holding an object and the player hits q or left click
         {
-            if (held == true) // If the player is holding the object
+            if (held == true && (!PhotonNetwork.connected || GameObject.Find(holding).GetComponent<PhotonView>().isMine)) // If this player is holding the object
             {
                 if (gameObject.tag != "Grab") // If the object is not a interact > grab tagged object
                     actionText.SendMessage("ActionDone", "You Put Down the " + gameObject.name); // Set the action text to put down the current object
@@ -77,6 +77,8 @@ public class PickUpObject : MonoBehaviour {
             rb.drag = dragAmt; // Changes the drag
             rb.useGravity = false; // Turns gravity off
             yield return null; // Returns null to wait for next frame
+            held = true; // The player is holding the object
+            grabbedDis = Mathf.Clamp(Vector3.Distance(transform.position, input.position), 2, 6);
         }
     }
 
@@ -106,6 +108,7 @@ public class PickUpObject : MonoBehaviour {
             netView.RPC("RPCPutDown", PhotonTargets.All); // Play function on all computers
         else
         {
+            held = false; // No one is holding the object
             rb.drag = 0; // Changes the drag
             rb.useGravity = true; // Turns gravity on
             yield return null; // Returns null to wait for next frame

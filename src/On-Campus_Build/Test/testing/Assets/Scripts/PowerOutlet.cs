@@ -16,7 +16,7 @@ public class PowerOutlet : MonoBehaviour {
 		if (PhotonNetwork.connected) { // If there is a online connection
 			netView.RPC("RPCUseInteract", PhotonTargets.All, input[0], input[1]); // Play RPC on all computers
 		} else {
-			if (input[0].Substring(0, input[0].Length - 5)== "Fork" && input [1] == "Baby" && !covered) { // When the fork is used by the baby
+			if ((input[0].Substring(0, input[0].Length - 5)== "Fork" || input[0].Substring(0, input[0].Length - 5) == "Knife") && input [1] == "Baby" && !covered) { // When the fork or knife is used by the baby
 				yield return new WaitForSeconds(0.25f); // Wait 0.25 seconds
 				GameObject.Find("Baby").SendMessage("Shocked"); // Send a message to the baby that he got shocked
 				Instantiate(shockSound, transform.position, transform.rotation); // Play shock sound

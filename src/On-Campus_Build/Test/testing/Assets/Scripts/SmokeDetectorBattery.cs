@@ -20,6 +20,7 @@ public class SmokeDetectorBattery : MonoBehaviour {
                 bigAction.SendMessage("ActionDone", "Chore Started"); // Send a action text corrosponding to starting
                 bigAction.SendMessage("PlaySound",0); // Send a sound to play
                 smallAction.SendMessage("ActionDone", "Put battery in smoke detector");
+                choreStarted = true; // The chore has been started
             }
         }
     }

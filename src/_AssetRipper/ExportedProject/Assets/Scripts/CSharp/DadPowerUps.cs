@@ -63,7 +63,7 @@ public class DadPowerUps : MonoBehaviour {
 
 			
 						unlockedPowers [index] = true;
-				} else
+				} else if (System.Array.IndexOf (unlockedPowers, false) != -1)
 						StartCoroutine ("RandomPowerUp");
 	}
 
