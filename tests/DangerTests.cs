@@ -244,6 +244,21 @@ public class HealthRuleTests
 	}
 
 	[Fact]
+	public void NoBabyInTheSceneHangsNothing()
+	{
+		Game g = Scene.Offline();
+		MakeSick mold = Scene.Fixture<MakeSick>("Moldy Food", "Eat", 0, Vector3.zero);
+		mold.empty = true;
+		Oven oven = Scene.Fixture<Oven>("Oven", "Turn On", 0, new Vector3(20, 0, 0));
+		oven.canCook = true;
+		g.Frame();
+		System.Action noBaby = () => { mold.SendMessage("Interact"); oven.SendMessage("ToggleBaby"); mold.SendMessage("RPCInteract"); };
+		Assert.True(System.Threading.Tasks.Task.Run(() => g.Run(noBaby)).Wait(5000));
+		Assert.False(oven.babyOn);
+		Assert.Equal("Empty", mold.tag);
+	}
+
+	[Fact]
 	public void StatusTextSeeThroughAndPillsFollowTheBabysState()
 	{
 		Game g;

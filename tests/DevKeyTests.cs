@@ -61,7 +61,7 @@ public class DevKeyTests
 		g.Press("mouse0");
 		g.Press("r");
 		g.Frame();
-		Assert.Equal(new[] { "Screenshot_System.DateTime.png" }, g.Screenshots);
+		Assert.Matches(@"^Screenshot_\d{4}-\d\d-\d\d_\d\d-\d\d-\d\d-\d{3}\.png$", Assert.Single(g.Screenshots));
 		Assert.Equal(new[] { 0 }, levels);
 	}
 }

@@ -103,6 +103,11 @@ public class FixtureTests
 		m.Frames(2);
 		Assert.Equal("You can't open this drawer!", m.Get<Text>(dad, "ActionText").text);
 		Assert.All(h, x => Assert.Equal("Open", x.lower.tag));
+
+		dad.Run(() => mine.door1.SendMessage("Interact"));
+		dad.Run(() => mine.door1.SendMessage("Interact"));
+		m.Frames(2);
+		Assert.All(h, x => Assert.True(x.door1.tag == "Open" && x.door1.GetComponent<Collider>().enabled));
 	}
 
 	[Fact]
@@ -161,8 +166,7 @@ public class FixtureTests
 		g.Run(() => h.table.SendMessage("UseInteract", new[] { "Hammer01001", "Dad" }));
 		g.Run(() => g.FindAny("Radio").SendMessage("Interact"));
 		g.Seconds(2.5f);
-		Assert.Equal("This Door is Locked", g.FindAny("ActionText").GetComponent<Text>().text);
-		Assert.Equal("Open", h.door.tag);
+		Assert.Equal("Close", h.door.tag);
 		Assert.Equal("Close", h.door1.tag);
 		Assert.True(h.light.lights[0].activeSelf && h.sink.state && h.oven.state && h.ovenLock.locked);
 		Assert.Equal("Turn Off", h.tub.tag);
@@ -172,6 +176,7 @@ public class FixtureTests
 		Assert.False(h.table.gameObject.activeSelf);
 		Assert.True(Vector3.Distance(h.drawer.transform.position, h.drawer.endPos) < 0.01f);
 		Assert.True(cab.state);
+		Assert.Equal(RigidbodyConstraints.None, cab.GetComponent<Rigidbody>().constraints);
 		Assert.True(g.FindAny("Radio").GetComponent<AudioSource>().mute);
 
 		g.Run(() => cab.SendMessage("LockCabinet"));
@@ -216,6 +221,9 @@ public class FixtureTests
 		Assert.True(Quaternion.Angle(Quaternion.identity, clock.mHand.rotation) > 6);
 		Assert.NotEqual(camAt, g.FindAny("MenuCam").transform.position);
 		Assert.True(g.FindAny("MenuCam").GetComponent<Camera>().enabled);
+		g.FindAny("MenuCam").transform.position = camAt = new Vector3(100, 0, 0);
+		g.Seconds(1);
+		Assert.True(Vector3.Distance(camAt, g.FindAny("MenuCam").transform.position) < 0.1f);
 		Assert.False(mirror.GetComponent<Camera>().enabled);
 
 		mirror.netManager.isDad = true;

@@ -142,6 +142,23 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void LegacyListAndMatchmakingRunBeforeAnyHostListArrives()
+	{
+		Game g = Host.NewGame();
+		NetworkManager legacy = Host.Add<NetworkManager>("LegacyNetworkManager");
+		legacy.listObj = new GameObject("LegacyList");
+		legacy.activeGamesText = legacy.With<Text>();
+		g.Frame();
+		legacy.SendMessage("RefreshList");
+		legacy.SendMessage("ToggleSearching");
+		legacy.SendMessage("BasicMatchmaking");
+		g.Seconds(1.1f);
+		Assert.Equal("00000", legacy.activeGamesText.text);
+		Assert.Contains("Network: no server is started here", g.Log);
+		Assert.DoesNotContain(g.Log, l => l.StartsWith("Exception"));
+	}
+
+	[Fact]
 	public void DevKeysAtCreateSpawnThePlayerAtOnce()
 	{
 		Match m = Connected();

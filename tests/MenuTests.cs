@@ -63,11 +63,12 @@ public class MenuTests
 		List<int> levels;
 		MenuController mc = Menu(out levels);
 		ImgFade fade = mc.fader.GetComponent<ImgFade>();
+		fade.fadeTime = 2;
 		fade.SendMessage("LoadOnFade");
 		fade.SendMessage("Fade");
-		Game.Current.Seconds(0.5f);
+		Game.Current.Seconds(1);
 		Assert.InRange(fade.GetComponent<Image>().color.a, 0.4f, 0.6f);
-		Game.Current.Seconds(0.6f);
+		Game.Current.Seconds(1.1f);
 		Assert.Equal(new[] { 1 }, levels);
 
 		Game g = Host.NewGame();
@@ -77,6 +78,10 @@ public class MenuTests
 		text.fadeOnStart = true;
 		g.Seconds(1.1f);
 		Assert.True(text.GetComponent<Text>().color.a > 0.95f);
+		text.fadeTime = 2;
+		text.SendMessage("Fade");
+		g.Seconds(1);
+		Assert.InRange(text.GetComponent<Text>().color.a, 0.4f, 0.6f);
 	}
 
 	[Fact]

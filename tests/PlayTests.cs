@@ -25,6 +25,14 @@ public class PlayTests
 		dad.Hold("leftcontrol", false);
 		m.Frames(5);
 		Assert.Equal(2.8f, baby.Find("Dad").GetComponent<CharacterController>().height);
+		Assert.Equal(0.8f, dad.Find("DadCam").transform.localPosition.y);
+
+		dad.Run(() => dad.Find("Dad").transform.position = new Vector3(30, 1, 30)); // no ceiling above
+		dad.Hold("leftcontrol", true);
+		m.Frames(2);
+		dad.Hold("leftcontrol", false);
+		m.Frames(5);
+		Assert.All(m.games, g => Assert.Equal(2.8f, g.Find("Dad").GetComponent<CharacterController>().height));
 	}
 
 	[Fact]

@@ -52,6 +52,7 @@ public class Cabinet : MonoBehaviour
             {
 				if(cabOpen)
                 	Instantiate(cabOpen, transform.position, transform.rotation);
+                rb.constraints = RigidbodyConstraints.None;
                 float open2 = open;
                 JointSpring spring = hinge.spring;
                 spring.targetPosition = open2;

@@ -55,6 +55,8 @@ public class Door : MonoBehaviour
             var input = transform.InverseTransformPoint(Camera.main.transform.position);
 			netView.RPC ("RPCInteract", PhotonTargets.All, input);
 		}
+		else if (!locked)
+			StartCoroutine (RPCInteract (Vector3.zero));
 		else
 			actionText.SendMessage("ActionDone", "This Door is Locked");
 	}

@@ -115,7 +115,10 @@ public class Fork : MonoBehaviour
             GetComponent<NetworkMovementRB>().enabled = false;
             held = true;
             rb.isKinematic = true;
-            mainCol.enabled = false;
+            if (mainCol)
+            {
+                mainCol.enabled = false;
+            }
             rb.constraints = (RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ);
             transform.SetParent(curHoldPos);
             transform.localPosition = Vector3.zero;

@@ -27,6 +27,12 @@ public class GivePills : MonoBehaviour
                 GameObject.Find("Baby").SendMessage("MakeHealthy");
                 Destroy(GameObject.Find(input[0]));
             }
+
+            if (GameObject.Find(input[0]).tag == "Food" && input[1] == "Dad")
+            {
+                GameObject.Find("Baby").SendMessage("Heal", 25);
+                Destroy(GameObject.Find(input[0]));
+            }
         }
     }
 

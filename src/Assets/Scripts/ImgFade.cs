@@ -29,7 +29,7 @@ public class ImgFade : MonoBehaviour
         this.fadingOut = !this.fadingOut;
         if (this.fadingOut)
         {
-            while (timer < this.fadeTime && this.fadingOut)
+            while (timer < 1 && this.fadingOut)
             {
                 UnityEngine.Color fadeColor = this.imgComp.color;
                 fadeColor.a = timer;
@@ -52,7 +52,7 @@ public class ImgFade : MonoBehaviour
         }
         else
         {
-            timer = this.fadeTime;
+            timer = 1;
             while (timer >= 0 && !this.fadingOut)
             {
                 UnityEngine.Color fadeColor = this.imgComp.color;

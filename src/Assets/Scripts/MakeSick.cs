@@ -33,7 +33,8 @@ public class MakeSick : MonoBehaviour
             else
             {
                 baby = GameObject.Find("Baby");
-                Interact();
+                if (baby != null)
+                    Interact();
                 return;
             }
                 
@@ -60,12 +61,13 @@ public class MakeSick : MonoBehaviour
     [PunRPC]
     public virtual void RPCInteract()
     {
-        while(baby == null)
+        if(baby == null)
         {
             baby = GameObject.Find("Baby");
         }
         
-        baby.SendMessage("MakeSick", sicknessFactor);
+        if (baby != null)
+            baby.SendMessage("MakeSick", sicknessFactor);
    
         if (soundObj)
         {

@@ -43,7 +43,7 @@ public class RandomCam : MonoBehaviour
         float timer = 0;
         for (bool fadeStarted = false; timer < time;)
         {
-            this.transform.Translate(((this.transform.position + dir)) * 0.025F * Time.deltaTime);
+            this.transform.Translate(dir * 0.025F * Time.deltaTime);
             timer += Time.deltaTime;
             if (timer >= time - 1.0F && !fadeStarted)
                 fadeStarted = true;

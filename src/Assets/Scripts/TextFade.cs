@@ -31,7 +31,7 @@ public class TextFade : MonoBehaviour
 
         if(textComp.color.a <= 0){
             //fade from clear to visible
-            while(timer < fadeTime){
+            while(timer < 1){
                 Color newColor = textComp.color;
                 newColor.a = timer;
                 textComp.color = newColor;
@@ -40,7 +40,7 @@ public class TextFade : MonoBehaviour
             }
         }
         else{
-            timer = fadeTime; //reset timer
+            timer = 1; //reset timer
             
             //fade from visible to clear
             while(timer > 0){

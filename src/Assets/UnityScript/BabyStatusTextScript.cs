@@ -19,7 +19,7 @@ public class BabyStatusText : UnityEngine.MonoBehaviour
 	
 	private float worstCondition;
 	public int curCondition;
-	public int lastCondition;
+	public int lastCondition = -1;
 	
 	public void  Update ()
 	{
@@ -49,7 +49,8 @@ public class BabyStatusText : UnityEngine.MonoBehaviour
 		else
 		{
 			baby = GameObject.Find("Baby");
-			babyStats = baby.GetComponent<BabyStats>();
+			if (baby)
+				babyStats = baby.GetComponent<BabyStats>();
 		}
 	}
 	

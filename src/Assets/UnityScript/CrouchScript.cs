@@ -35,18 +35,20 @@ public class Crouch : UnityEngine.MonoBehaviour
 		else if (charCont.height == 1.4f)
 		{
 			RaycastHit hit;
-			if (Physics.SphereCast(transform.position, 0.3f, Vector3.up, out hit, 10))
-				if (hit.distance > 1.4f)
-				{
-					charCont.height = 2.8f;
-					charCont.center = new Vector3(0, 0.1f, -0.28f);
-				}
-				else
-				{
-					Vector3 camPos = cam.localPosition;
-					camPos.y = camStartY + crouchHeight;
-					cam.localPosition = camPos;
-				}
+			if (!Physics.SphereCast(transform.position, 0.3f, Vector3.up, out hit, 10) || hit.distance > 1.4f)
+			{
+				charCont.height = 2.8f;
+				charCont.center = new Vector3(0, 0.1f, -0.28f);
+				Vector3 camPos = cam.localPosition;
+				camPos.y = camStartY;
+				cam.localPosition = camPos;
+			}
+			else
+			{
+				Vector3 camPos = cam.localPosition;
+				camPos.y = camStartY + crouchHeight;
+				cam.localPosition = camPos;
+			}
 		}
 	}
 	

@@ -17,7 +17,7 @@ public class DOFHelper : UnityEngine.MonoBehaviour
 		cam = Camera.main;
 		if(cam)
 		{
-			var direction = transform.TransformDirection(cam.transform.forward);
+			var direction = cam.transform.forward;
 			
 			if (Physics.Raycast(cam.transform.position, direction, out hit))	{posTarget = hit.point;}
 		}

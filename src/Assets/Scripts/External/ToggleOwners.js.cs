@@ -56,7 +56,7 @@ public class ToggleOwners : MonoBehaviour {
 			Cams(5);
 		}
 		if (Input.GetMouseButtonDown(0)) {
-			Application.CaptureScreenshot(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Screenshot_", typeof(DateTime)), ".png"));
+			Application.CaptureScreenshot(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Screenshot_", DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss-fff")), ".png"));
 			print("ScreenShotTaken");
 		}
 	}

@@ -22,7 +22,7 @@ public class NetworkManager	: MonoBehaviour
 
 	public GameObject listObj; //for list
 
-	private HostData[] tempHostList, finalHostList;
+	private HostData[] tempHostList = new HostData[0], finalHostList = new HostData[0];
 
 	private bool searching;
 
