@@ -61,7 +61,7 @@ public class DigitalClock : MonoBehaviour
 	{
 		
 		if (stream.isWriting && PhotonNetwork.isMasterClient)
-            stream.SendNext((float)timer);
+            stream.SendNext(timer);
 		else
             timer = (float) stream.ReceiveNext();
 	}

@@ -13,7 +13,7 @@ public class InGameMenuHelper : MonoBehaviour
     private UnityStandardAssets.Characters.FirstPerson.FirstPersonController fpsCont;
     public virtual void Start()
     {
-        this.tabMenu = (GameObject)GameObject.Instantiate(this.tabMenuPrefab);
+        this.tabMenu = GameObject.Instantiate(this.tabMenuPrefab);
         this.tabMenu.transform.SetParent(GameObject.Find("Canvas").transform, false);
         this.inGameMenu = GameObject.Find("InGameMenu");
         this.fpsCont = this.transform.parent.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();

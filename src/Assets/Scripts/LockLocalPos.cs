@@ -5,12 +5,12 @@ public class LockLocalPos : MonoBehaviour
 {
     public UnityEngine.Vector3 startPos;
     public float maxTorque;
-    private object startPos2;
+    private UnityEngine.Vector3 startWorldPos;
     public bool lockWorldPos;
     public virtual void Start()
     {
         this.startPos = this.transform.localPosition;
-        this.startPos2 = this.transform.position;
+        this.startWorldPos = this.transform.position;
         this.GetComponent<Rigidbody>().maxAngularVelocity = this.maxTorque;
     }
 
@@ -18,7 +18,7 @@ public class LockLocalPos : MonoBehaviour
     {
         if (this.lockWorldPos)
         {
-            this.transform.position = (UnityEngine.Vector3)this.startPos2;
+            this.transform.position = this.startWorldPos;
         }
         else
         {

@@ -25,7 +25,7 @@ public class NetworkHelper : MonoBehaviour
         if (this.photonView.isMine)
         {
             this.gameObject.layer = 19;
-            if ((bool)this.triggerCol)
+            if (this.triggerCol)
                 this.triggerCol.enabled = false;
             this.cam.enabled = true;
             this.igmh.SendMessage("SetOwned");
@@ -39,11 +39,11 @@ public class NetworkHelper : MonoBehaviour
             this.aud.enabled = true;
             this.charCont.enabled = true;
             this.fpsCont.enabled = true;
-            if ((bool)this.targetor)
+            if (this.targetor)
                 this.targetor.enabled = true;
-            if ((bool)this.targetor2)
+            if (this.targetor2)
                 this.targetor2.enabled = true;
-            if ((bool)this.croucher)
+            if (this.croucher)
                 this.croucher.SendMessage("SetOwned");
             this.animObj.SendMessage("ToggleOwner");
             if (this.newObjName == "Baby")

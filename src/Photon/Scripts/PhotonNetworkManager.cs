@@ -257,7 +257,7 @@ public class PhotonNetworkManager : MonoBehaviour
 			{
 				if(roomInfo.playerCount < roomInfo.maxPlayers)
 				{
-					GameObject joinedGame = (GameObject)Instantiate(gameJoiner);
+					GameObject joinedGame = Instantiate(gameJoiner);
 					
 					joinedGame.transform.SetParent (listObj.transform, false);
 					joinedGame.transform.localPosition = new Vector3 (0, 0 - (objCount * 75), 0);
@@ -304,7 +304,7 @@ public class PhotonNetworkManager : MonoBehaviour
 				{
 					if(roomInfo.name.Length >= searchInput.Length && roomInfo.name.Substring(0, searchInput.Length).ToLower() == searchInput.ToLower())
 					{
-						GameObject joinedGame = (GameObject)Instantiate(gameJoiner);
+						GameObject joinedGame = Instantiate(gameJoiner);
 						
 						joinedGame.transform.SetParent (listObj.transform, false);
 						joinedGame.transform.localPosition = new Vector3 (0, 0 - (objCount * 75), 0);
@@ -319,7 +319,7 @@ public class PhotonNetworkManager : MonoBehaviour
 				}
 				else
 				{
-					GameObject joinedGame = (GameObject)Instantiate(gameJoiner);
+					GameObject joinedGame = Instantiate(gameJoiner);
 					
 					joinedGame.transform.SetParent (listObj.transform, false);
 					joinedGame.transform.localPosition = new Vector3 (0, 0 - (objCount * 75), 0);

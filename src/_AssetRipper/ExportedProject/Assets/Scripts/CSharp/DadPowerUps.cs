@@ -71,6 +71,6 @@ public class DadPowerUps : MonoBehaviour {
 	[PunRPC]
 	public virtual void RPCPeekABoo ()
 	{
-		(model as Renderer).enabled = false;
+		model.enabled = false;
 	}
 }
