@@ -53,9 +53,8 @@ public class Cabinet : MonoBehaviour
 				if(cabOpen)
                 	Instantiate(cabOpen, transform.position, transform.rotation);
                 rb.constraints = RigidbodyConstraints.None;
-                float open2 = open;
                 JointSpring spring = hinge.spring;
-                spring.targetPosition = open2;
+                spring.targetPosition = open;
                 hinge.spring = spring;
 
                 gameObject.tag = "Close";
@@ -65,9 +64,8 @@ public class Cabinet : MonoBehaviour
 				if(cabClose)
                 	Instantiate(cabClose, transform.position, transform.rotation);
 
-                float closed2 = closed;
                 JointSpring spring = hinge.spring;
-                spring.targetPosition = closed2;
+                spring.targetPosition = closed;
                 hinge.spring = spring;
 
                 gameObject.tag = "Open";
@@ -86,9 +84,8 @@ public class Cabinet : MonoBehaviour
 				if(cabOpen)
                 	Instantiate(cabOpen, transform.position, transform.rotation);
                 rb.constraints = RigidbodyConstraints.None;
-				float open2 = open;
 				JointSpring spring = hinge.spring;
-				spring.targetPosition = open2;
+				spring.targetPosition = open;
 				hinge.spring = spring;
 
                 gameObject.tag = "Close";
@@ -107,9 +104,8 @@ public class Cabinet : MonoBehaviour
 				if(cabClose)
                 	Instantiate(cabClose, transform.position, transform.rotation);
 
-                float closed2 = closed;
                 JointSpring spring = hinge.spring;
-                spring.targetPosition = closed2;
+                spring.targetPosition = closed;
                 hinge.spring = spring;
 
                 gameObject.tag = "Open";

@@ -40,9 +40,8 @@ public class Cabinet1 : MonoBehaviour
             {
 				if(cabOpen)
                 	Instantiate(cabOpen, transform.position, transform.rotation);
-                float open2 = open;
                 JointSpring spring = hinge.spring;
-                spring.targetPosition = open2;
+                spring.targetPosition = open;
                 hinge.spring = spring;
 
                 gameObject.tag = "Close";
@@ -52,9 +51,8 @@ public class Cabinet1 : MonoBehaviour
 				if(cabClose)
                 	Instantiate(cabClose, transform.position, transform.rotation);
 
-                float closed2 = closed;
                 JointSpring spring = hinge.spring;
-                spring.targetPosition = closed2;
+                spring.targetPosition = closed;
                 hinge.spring = spring;
 
                 gameObject.tag = "Open";
@@ -72,9 +70,8 @@ public class Cabinet1 : MonoBehaviour
 			{
 				if(cabOpen)
                 	Instantiate(cabOpen, transform.position, transform.rotation);
-                float open2 = open;
                 JointSpring spring = hinge.spring;
-                spring.targetPosition = open2;
+                spring.targetPosition = open;
                 hinge.spring = spring;
 
                 gameObject.tag = "Close";
@@ -93,9 +90,8 @@ public class Cabinet1 : MonoBehaviour
 				if(cabClose)
                 	Instantiate(cabClose, transform.position, transform.rotation);
 
-                float closed2 = closed;
                 JointSpring spring = hinge.spring;
-                spring.targetPosition = closed2;
+                spring.targetPosition = closed;
                 hinge.spring = spring;
 
                 gameObject.tag = "Open";

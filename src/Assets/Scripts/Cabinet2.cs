@@ -32,8 +32,7 @@ public class Cabinet2 : MonoBehaviour
 	public Cabinet2 ()
 	{
 		
-		var a = 1;
-		dir2 = (int)a;
+		dir2 = 1;
 		turnAng = 92;
 	}
 

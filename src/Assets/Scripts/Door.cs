@@ -28,8 +28,7 @@ public class Door : MonoBehaviour
 	public Door ()
 	{
 		
-		var a = 1;
-		dir2 = (int)a;
+		dir2 = 1;
 		doorTurn = 92;
 	}
 

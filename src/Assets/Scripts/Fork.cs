@@ -54,12 +54,12 @@ public class Fork : MonoBehaviour
                 if (input.gameObject.name == "Baby")
                 {
                     curHoldPos = GameObject.Find("BabyHoldPos").transform;
-                    input.gameObject.SendMessage("SetItem", transform.transform.gameObject.name);
+                    input.gameObject.SendMessage("SetItem", gameObject.name);
                 }
                 else
                 {
                     curHoldPos = GameObject.Find("DadHoldPos").transform;
-                    input.gameObject.SendMessage("SetItem", transform.transform.gameObject.name);
+                    input.gameObject.SendMessage("SetItem", gameObject.name);
                 }
             }
             else
@@ -68,7 +68,7 @@ public class Fork : MonoBehaviour
                 {
                     GameObject.Find("Baby").SendMessage("DropItem");
                     curHoldPos = GameObject.Find("DadHoldPos").transform;
-                    input.gameObject.SendMessage("SetItem", transform.transform.gameObject.name);
+                    input.gameObject.SendMessage("SetItem", gameObject.name);
                 }
             }
         }
@@ -83,13 +83,13 @@ public class Fork : MonoBehaviour
             if (input.gameObject.name == "Baby")
             {
                 curHoldPos = GameObject.Find("BabyHoldPos").transform;
-                input.gameObject.SendMessage("SetItem", transform.transform.gameObject.name);
+                input.gameObject.SendMessage("SetItem", gameObject.name);
             }
             else
             {
                 curHoldPos = GameObject.Find("DadHoldPos").transform;
 
-                input.gameObject.SendMessage("SetItem", transform.transform.gameObject.name);
+                input.gameObject.SendMessage("SetItem", gameObject.name);
             }
         }
         else
@@ -99,7 +99,7 @@ public class Fork : MonoBehaviour
                 GameObject.Find("Baby").SendMessage("DropItem");
                 curHoldPos = GameObject.Find("DadHoldPos").transform;
                 yield return null;
-                input.gameObject.SendMessage("SetItem", transform.transform.gameObject.name);
+                input.gameObject.SendMessage("SetItem", gameObject.name);
             }
         }
     }

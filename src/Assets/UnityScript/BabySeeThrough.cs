@@ -36,6 +36,6 @@ public class BabySeeThrough : UnityEngine.MonoBehaviour
 	{
 		isSeeThrough = true;
 		
-		babyStat = transform.parent.transform.parent.GetComponent<BabyStats>();
+		babyStat = transform.parent.parent.GetComponent<BabyStats>();
 	}
 }

@@ -27,18 +27,14 @@ public class ActionText : MonoBehaviour {
 
 	public virtual System.Collections.IEnumerator ActionDone(string input) {
 		txt.text = input;
-		float a;
-		Color color;
-		Color color1 = color = txt.color;
-		color1.a = a = startAlpha;
-		txt.color = color = color1;
+		Color color = txt.color;
+		color.a = startAlpha;
+		txt.color = color;
 		yield return new WaitForSeconds(1.5f);
 		while (txt.color.a > 0) {
-			float a1;
-			Color color2;
-			Color color3 = color2 = txt.color;
-			color3.a = a1 = color2.a - Time.deltaTime / 2;
-			txt.color = color2 = color3;
+			color = txt.color;
+			color.a = color.a - Time.deltaTime / 2;
+			txt.color = color;
 			yield return null;
 		}
 	}

@@ -28,22 +28,18 @@ public class Cooldown : MonoBehaviour {
 
 	public virtual System.Collections.IEnumerator FadeIn() {
 		while (img.color.a < 1.0f) {
-			float a1;
-			Color color2;
-			Color color3 = color2 = img.color;
-			color3.a = a1 = img.color.a + Time.deltaTime * 2;
-			img.color = color2 = color3;
+			Color color = img.color;
+			color.a = img.color.a + Time.deltaTime * 2;
+			img.color = color;
 			yield return null;
 		}
 	}
 
 	public virtual System.Collections.IEnumerator FadeOut() {
 		while (img.color.a > 0) {
-			float a1;
-			Color color2;
-			Color color3 = color2 = img.color;
-			color3.a = a1 = img.color.a - Time.deltaTime * 2;
-			img.color = color2 = color3;
+			Color color = img.color;
+			color.a = img.color.a - Time.deltaTime * 2;
+			img.color = color;
 			yield return null;
 		}
 	}

@@ -32,8 +32,7 @@ public class DadItemTargeting : MonoBehaviour
 			
 				public virtual void Update ()
 				{
-				bool tru = true;
-								if (camComp.enabled == tru) {
+								if (camComp.enabled) {
 										Vector3 outpos = cam.TransformDirection (Vector3.forward);
 										RaycastHit obj;
 										string[] args;
@@ -155,9 +154,9 @@ public class DadItemTargeting : MonoBehaviour
 												actionName = "Grab";
 										else
 											actionName = curTarget.tag;
-											textComp.text = actionName + " " + curTarget.name.Substring(0, curTarget.gameObject.name.Length-5);
+											textComp.text = actionName + " " + curTarget.name.Substring(0, curTarget.name.Length-5);
 											if (Input.GetKeyDown ("e") || Input.GetMouseButtonDown (1)) {
-											actionText.SendMessage ("ActionDone", "You " + actionName + " the " + curTarget.name.Substring(0, curTarget.gameObject.name.Length-5));
+											actionText.SendMessage ("ActionDone", "You " + actionName + " the " + curTarget.name.Substring(0, curTarget.name.Length-5));
 											if(heldItem)
 												DropItem();
 											obj.transform.gameObject.SendMessage ("Interact", this.transform);
@@ -176,7 +175,7 @@ public class DadItemTargeting : MonoBehaviour
 					if(curTarget.tag != "Grab")
 										actionText.SendMessage ("ActionDone", "You Pick Up the " + curTarget.name);
 					else
-						actionText.SendMessage ("ActionDone", "You Pick Up the " + curTarget.name.Substring(0, curTarget.gameObject.name.Length-5));
+						actionText.SendMessage ("ActionDone", "You Pick Up the " + curTarget.name.Substring(0, curTarget.name.Length-5));
 									obj.transform.gameObject.SendMessage ("PickUp", this.transform);
 									}
 					} 
@@ -191,12 +190,12 @@ public class DadItemTargeting : MonoBehaviour
                             reticle.color = new Color(reticle.color.r, reticle.color.g, reticle.color.b, 0.75f);
 							textComp.text = curTarget.name;
 							if(curTarget.tag == "Grab")
-								textComp.text = curTarget.name.Substring(0, curTarget.gameObject.name.Length-5);
+								textComp.text = curTarget.name.Substring(0, curTarget.name.Length-5);
 							if (Input.GetKeyDown ("q") || Input.GetMouseButtonDown (0)) {
 								if(curTarget.tag != "Grab")
 									actionText.SendMessage ("ActionDone", "You Pick Up the " + curTarget.name);
 								else
-									actionText.SendMessage ("ActionDone", "You Pick Up the " + curTarget.name.Substring(0, curTarget.gameObject.name.Length-5));
+									actionText.SendMessage ("ActionDone", "You Pick Up the " + curTarget.name.Substring(0, curTarget.name.Length-5));
 								obj.transform.gameObject.SendMessage ("PickUp", this.transform);
 							}
 						}else

@@ -28,8 +28,7 @@ public class ItemTargeting : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void  Update (){
 	
-	bool tru = true;
-	if (camComp.enabled == tru) {
+	if (camComp.enabled) {
 		Vector3 outpos = cam.TransformDirection (Vector3.forward);
 		RaycastHit obj;
 		string[] args;
@@ -42,7 +41,7 @@ public class ItemTargeting : MonoBehaviour {
 			reticle.color = Color.white;
 			reticle.color = new Color (reticle.color.r, reticle.color.g, reticle.color.b, 0.25f);
 			curTarget = obj.transform.gameObject;
-			if(curTarget.gameObject.layer == 0)
+			if(curTarget.layer == 0)
 			{
 				if (Input.GetKeyDown ("r")){
 			if(heldItem)
@@ -69,9 +68,9 @@ public class ItemTargeting : MonoBehaviour {
 				else{ //you are grabbing the object
                     textComp.text = curTarget.tag + " " + curTarget.name;
                     if (curTarget.tag == "Grab" && curTarget.layer != 20){
-                        textComp.text = curTarget.tag + " " + curTarget.name.Substring(0, curTarget.gameObject.name.Length-5);
+                        textComp.text = curTarget.tag + " " + curTarget.name.Substring(0, curTarget.name.Length-5);
                         if (Input.GetKeyDown ("e") || Input.GetMouseButtonDown (1)){
-						actionText.SendMessage("ActionDone", "You Grab the " + curTarget.name.Substring(0, curTarget.gameObject.name.Length-5));
+						actionText.SendMessage("ActionDone", "You Grab the " + curTarget.name.Substring(0, curTarget.name.Length-5));
 						if(heldItem)
 							DropItem();
 						obj.transform.gameObject.SendMessage("Interact", this.transform);
@@ -102,7 +101,7 @@ public class ItemTargeting : MonoBehaviour {
 					if(curTarget.tag != "Grab")
 						actionText.SendMessage("ActionDone", "You Pick Up the " + curTarget.name);
 					else
-						actionText.SendMessage("ActionDone", "You Pick Up the " + curTarget.name.Substring(0, curTarget.gameObject.name.Length-5));
+						actionText.SendMessage("ActionDone", "You Pick Up the " + curTarget.name.Substring(0, curTarget.name.Length-5));
 					obj.transform.gameObject.SendMessage("PickUp", this.transform);
 				}
 			}
