@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 10: chores, power-ups, the clock and the end.
+// Chores, power-ups, the clock and the end.
 public class ChoreTests
 {
 	static string Big(Match m, Game g) { return m.Get<Text>(g, "CenterBig").text; }

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
 
-// Job 9: the Baby's dangers and health.
+// The Baby's dangers and health.
 public class DangerTests
 {
 	static void Look(Match m, Game g, string who, Vector3 at) { m.Face(g, who, at); m.Frames(2); }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Job 12: developer keys.
+// Developer keys.
 public class DevKeyTests
 {
 	[Fact]

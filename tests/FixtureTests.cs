@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 8: the household fixtures, online (an RPC runs in both instances) and offline.
+// The household fixtures, online (an RPC runs in both instances) and offline.
 public class FixtureTests
 {
 	class House8

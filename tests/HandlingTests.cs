@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 7: looking at things and handling them, in the match.
+// Looking at things and handling them, in the match.
 public class HandlingTests
 {
 	static string Item(Game g, string prefix)

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 3 (lobby) and 4 (hosting and joining), with two instances through the scene.
+// The lobby, hosting and joining, with two instances through the scene.
 public class LobbyTests
 {
 	static Match Connected(string lobby = "")

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
 
-// Jobs 5 (match start and rematch) and 11 (disconnects), with two instances through the scene.
+// Match start, rematch and disconnects, with two instances through the scene.
 public class MatchTests
 {
 	static T Run<T>(Game g, System.Func<T> f) { return g.Run(f); }

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 1: menus.
+// Menus.
 public class MenuTests
 {
 	static MenuController Menu(out List<int> levels)

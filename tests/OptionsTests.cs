@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-// Job 2: options.
+// Options.
 public class OptionsTests
 {
 	static OptionsController Options(out SpecFXHelper fx)

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityStandardAssets.Characters.FirstPerson;
 using Xunit;
 
-// Job 6: in the match, movement and the players' bodies and cameras.
+// In the match: movement and the players' bodies and cameras.
 public class PlayTests
 {
 	[Fact]
