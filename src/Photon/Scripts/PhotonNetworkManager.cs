@@ -6,8 +6,8 @@ using System.Collections.Generic;
 [System.Serializable]
 public class PhotonNetworkManager : MonoBehaviour
 {
-	public string typeMName = "WhosYourDaddyP000001923948981273840"; //type master name
-	public string typePName = "WhosYourDaddyM00000192394898127384"; //type player name
+	public string typeMName = "WhosYourDaddyP000001923948981273840"; //game type of matches
+	public string typePName = "WhosYourDaddyM00000192394898127384"; //game type of private games
 	public string gameName = "TestRoom1";
 	public string gameNum;
 
